@@ -302,7 +302,7 @@ namespace ResizeWindow
 			data.className = sb2.ToString();
 
 			// ウィンドウスタイル
-			data.style = (UInt32)Win32API.GetWindowLongPtr( data.hwnd, -16 );
+			data.style = (UInt32)Win32API.GetWindowLongPtr( data.hwnd, Win32API.GWL_STYLE );
 
 			return true;
 		}
@@ -367,7 +367,7 @@ namespace ResizeWindow
 			try {
 				foreach ( var p in ps ) {
 					if ( IntPtr.Zero != p.MainWindowHandle ) {
-						var style = Win32API.GetWindowLongPtr( p.MainWindowHandle, -16 );
+						var style = Win32API.GetWindowLongPtr( p.MainWindowHandle, Win32API.GWL_STYLE );
 						if ( WS_CAPTION == (WS_CAPTION & style) ) {
 							var data = new WindowData();
 							if ( GetWindowData( p, data ) ) vList.Add( data );
