@@ -98,12 +98,12 @@ namespace ResizeWindow
 				Settings.Default.SaveSetting(WindowList);
 			};
 
-			(btnSearch as ImageButton)!.DataContext = new
+			btnSearch.DataContext = new
 			{
 				img1 = this.FindResource("Plus")
 			};
 
-			(btnDelete as ImageButton)!.DataContext = new
+			btnDelete.DataContext = new
 			{
 				img1 = this.FindResource("Minus"),
 				img2 = this.FindResource("Minus2")

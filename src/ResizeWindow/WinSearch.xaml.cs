@@ -152,7 +152,7 @@ namespace ResizeWindow
 			Win32API.SendMessage(
 				Handle,
 				Win32API.WM_SYSCOMMAND,
-				(IntPtr)Win32API.SC_MOVE,
+				Win32API.SC_MOVE,
 				IntPtr.Zero
 			);
 		}
@@ -225,7 +225,7 @@ namespace ResizeWindow
 
 		private void mouseHook_MouseHooked( object sender, MouseHookedEventArgs e )
 		{
-			if ( ( Win32API.WM_LBUTTONDOWN == (int)e.Message ) ) {
+			if ( ( Win32API.WM_LBUTTONDOWN == e.Message ) ) {
 				_winData.hwnd = IntPtr.Zero;
 				IntPtr retptr = WindowFromPoint(
 					new POINT { x = e.Point.X, y = e.Point.Y }
