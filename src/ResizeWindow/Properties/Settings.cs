@@ -188,8 +188,7 @@ namespace ResizeWindow.Properties
 						break;
 
 					case "Window":
-						var tmp = Libs.CheckValue( r.ReadString(), "0,0,0,0" );
-						var window = tmp.Split( ',' );
+						var window = Libs.CheckValue( r.ReadString(), "0,0,0,0" ).Split( ',' );
 						if ( 4 == window.Length ) {
 							int Val;
 							if ( int.TryParse( window[ 0 ], out Val ) )
